@@ -80,8 +80,9 @@ public static class Program
     {
         GameObject s = new(name);
         s.AddComponent<DestroyByTime>().time = 2;
-        if (sound) s.AddComponent<AudioSource>();
-        if (sound) s.AddComponent<ExplodeSplash>().popSounds.AddRange(new AudioClip[] { new() { name = "pop" }, new() { name = "plop" } });
+        if (!sound) return s;
+        s.AddComponent<AudioSource>();
+        s.AddComponent<ExplodeSplash>().popSounds.AddRange(new AudioClip[] { new() { name = "pop" }, new() { name = "plop" } });
         return s;
     }
 
