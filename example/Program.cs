@@ -33,8 +33,9 @@ public static class Program
     public static void Press(bool touch, float x, float y)
     {
         Vector3 at = new(x, y, 0);
+        // A touch also raises mouse button 0, as on phones.
         if (touch) Input.touches.Add(new Touch { position = at });
-        else (Input.mouseDown, Input.mousePosition) = (true, at);
+        (Input.mouseDown, Input.mousePosition) = (true, at);
         Run(Frame);
         Input.touches.Clear();
         Input.mouseDown = false;

@@ -20,7 +20,7 @@ public class Bubble : MonoBehaviour
         // valid.
         Destroy(gameObject);
         Instantiate(popSplash, bubbleShell.transform.position, popSplash.transform.rotation);
-        Instantiate(expodeSplash, bubbleShell.transform.position, popSplash.transform.rotation);
+        Instantiate(expodeSplash, bubbleShell.transform.position, expodeSplash.transform.rotation);
         Instantiate(flash, bubbleShell.transform.position, flash.transform.rotation);
     }
      

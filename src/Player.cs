@@ -61,9 +61,9 @@ public class Player : MonoBehaviour
 
     void GetPlayerInput()
     {
-        // On many mobile platforms a touch also raises mouse button 0, so one tap may also be
-        // handled by the touch loop below.
-        if (Input.GetMouseButtonDown(0))//Touch support
+        // On many mobile platforms a touch also raises mouse button 0, so taps are left to the
+        // touch loop below.
+        if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))//Touch support
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit rayCastHit;
