@@ -15,13 +15,12 @@ public class Bubble : MonoBehaviour
 
     public void Pop()
     {
-        GameObject bubbleShell = gameObject;
         // Destroy only takes effect at the end of the frame, so the position read below is still
         // valid.
         Destroy(gameObject);
-        Instantiate(popSplash, bubbleShell.transform.position, popSplash.transform.rotation);
-        Instantiate(expodeSplash, bubbleShell.transform.position, expodeSplash.transform.rotation);
-        Instantiate(flash, bubbleShell.transform.position, flash.transform.rotation);
+        Instantiate(popSplash, transform.position, popSplash.transform.rotation);
+        Instantiate(expodeSplash, transform.position, expodeSplash.transform.rotation);
+        Instantiate(flash, transform.position, flash.transform.rotation);
     }
      
 }
