@@ -60,7 +60,7 @@ public class BubbleJet : MonoBehaviour
                 //Generate a random number to pull from the list. This makes the bubble coming out of the cannon 'random'
                 int iter = Random.Range(0, bubbleList.Count);
                 //Instantiate or 'make' a shell bubble out of out bubblelList[]. pulled randomly above
-                GameObject b = (GameObject)Instantiate(bubbleList[iter], transform.position, transform.rotation);
+                GameObject b = Instantiate(bubbleList[iter], transform.position, transform.rotation);
                 // Requires every prefab in bubbleList to carry a Rigidbody and Renderer; an empty
                 // list throws on indexing.
                 b.GetComponent<Rigidbody>().velocity = transform.forward * bubbleSpeed;
