@@ -58,15 +58,15 @@ public class BubbleJet : MonoBehaviour
             if (countBubbleVolume() < max_bubbles)
             {//provide an upper limit  of bubbles.
                 //Generate a random number to pull from the list. This makes the bubble coming out of the cannon 'random'
-                int iter = Random.Range(0, bubbleList.Count);
+                int bubbleIndex = Random.Range(0, bubbleList.Count);
                 //Instantiate or 'make' a shell bubble out of out bubblelList[]. pulled randomly above
-                GameObject b = Instantiate(bubbleList[iter], transform.position, transform.rotation);
+                GameObject b = Instantiate(bubbleList[bubbleIndex], transform.position, transform.rotation);
                 // Requires every prefab in bubbleList to carry a Rigidbody and Renderer; an empty
                 // list throws on indexing.
                 b.GetComponent<Rigidbody>().velocity = transform.forward * bubbleSpeed;
-                int iter2 = Random.Range(0, colors.Count);
+                int colorIndex = Random.Range(0, colors.Count);
                 // Setting material makes a per-instance copy, so each bubble keeps its own colour.
-                b.GetComponent<Renderer>().material.color = colors[iter2];
+                b.GetComponent<Renderer>().material.color = colors[colorIndex];
             }
         
         //since we are recurssive, invokes method shootbubble on its self again. Think of the RECURSIVE manner
