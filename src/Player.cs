@@ -77,8 +77,7 @@ public class Player : MonoBehaviour
         }
         for (int i = 0; i < Input.touchCount; ++i)
         {//MOBILE DEVICE
-            Ray ray;
-            ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
+            Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
             RaycastHit rayCastHit;
             // Touch rays stop at 9999 units; the mouse ray has no distance limit.
             if (Physics.Raycast(ray, out rayCastHit, 9999))
